@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace SelviNia
+{
+    public partial class App : Application
+    {
+    }
+}
