@@ -50,15 +50,6 @@ namespace SelviNia
         {
             InitializeComponent();
             this.CheckFolder();
-            // A null or empty path leaves the canvas background unset here; iniDefaultBrush and
-            // setBgPic below may replace it even when a history path was given.
-            if (!String.IsNullOrEmpty(inkBg))
-            {
-                this.HistoryBg = inkBg;
-                // Throws if HistoryBg is not an absolute URI or the image cannot be loaded; there
-                // is no catch here, so the window is not created.
-                GetHistoryInk();
-            }
             _markerDA = new DrawingAttributes();
             _highlightDA = new DrawingAttributes();
             _Rubber = new DrawingAttributes();
@@ -67,6 +58,15 @@ namespace SelviNia
             iniDefaultBrush();
          
             setBgPic();//设置背景
+            // A null or empty path keeps the configured background; a history image is set after
+            // iniDefaultBrush and setBgPic, so they do not replace it.
+            if (!String.IsNullOrEmpty(inkBg))
+            {
+                this.HistoryBg = inkBg;
+                // Throws if HistoryBg is not an absolute URI or the image cannot be loaded; there
+                // is no catch here, so the window is not created.
+                GetHistoryInk();
+            }
             this.CommandBindings.Add(new CommandBinding(ApplicationCommands.Undo, OnExecutedCommands, OnCanExecutedCommands));//撤销返回
             this.CommandBindings.Add(new CommandBinding(ApplicationCommands.Redo, OnExecutedCommands, OnCanExecutedCommands));
 
@@ -411,6 +411,8 @@ namespace SelviNia
         {
             // Mode 0 saves into the plain signature folder and mode 1 into the leader folder; any
             // other mode saves nothing but still writes the config and shows the save window.
+            int maxNum = publicPro.CurrentMaxNum, lingDaoMaxNum = publicPro.CurrentLingDaoMaxNum;
+            bool saved = true;
             if (publicPro.CurrentPaintStatus == 0)
             {
                 // The counter is increased before saving and goes back to 0 after 9999, so names
@@ -421,7 +423,7 @@ namespace SelviNia
                     publicPro.CurrentMaxNum = 0;
                 }
                 // The format pads to four digits, so 7 becomes 0007.bmp.
-                inkSave(@"C:\签名文件\" + publicPro.CurrentMaxNum.ToString("0000") + ".bmp", 2);
+                saved = inkSave(@"C:\签名文件\" + publicPro.CurrentMaxNum.ToString("0000") + ".bmp", 2);
             }
             else
                 if (publicPro.CurrentPaintStatus == 1)
@@ -431,10 +433,16 @@ namespace SelviNia
                     {
                         publicPro.CurrentLingDaoMaxNum = 0;
                     }
-                    inkSave(@"C:\领导签名\" + publicPro.CurrentLingDaoMaxNum.ToString("0000") + ".bmp", 2);
+                    saved = inkSave(@"C:\领导签名\" + publicPro.CurrentLingDaoMaxNum.ToString("0000") + ".bmp", 2);
                 }
-            // The config is saved whether or not the bitmap write succeeded, so the raised counter
-            // is kept either way.
+            // A failed write restores the counters and reports the error instead of saving the config.
+            if (!saved)
+            {
+                publicPro.CurrentMaxNum = maxNum;
+                publicPro.CurrentLingDaoMaxNum = lingDaoMaxNum;
+                MessageBox.Show("保存失败！");
+                return;
+            }
             SoftAdmin sa = new SoftAdmin();
             sa.SaveConfig();
             SaveWin sw = new SaveWin();
@@ -442,7 +450,7 @@ namespace SelviNia
             sw.Show();
         }
         //保存函数 1:墨迹 2:画面
-        private void inkSave(string _FileName, int _iFilter)
+        private bool inkSave(string _FileName, int _iFilter)
         {
             try
             {
@@ -457,8 +465,7 @@ namespace SelviNia
                     else
                     {
                         // The toolbar is hidden before rendering so it is left out of the saved
-                        // image; if an exception is thrown before it is shown again, it stays
-                        // hidden.
+                        // image; the catch shows it again if the save fails.
                         this.stackPanel1.Visibility = System.Windows.Visibility.Hidden;
                         int tag_left = Int32.Parse(bgInk.Margin.Left.ToString());
                         // A DPI of 0 is passed, which WPF treats as 96, and the size is the
@@ -476,10 +483,12 @@ namespace SelviNia
                         this.stackPanel1.Visibility = System.Windows.Visibility.Visible;
                     }
                 }
+                return true;
             }
             catch
             {
-
+                this.stackPanel1.Visibility = System.Windows.Visibility.Visible;
+                return false;
             }
         }
         #endregion
@@ -570,9 +579,8 @@ namespace SelviNia
                 if (startPoint != null)
                 { //如果靠近起始点，封闭图形
                     // The polyline closes when the click lands within 5 pixels of the start point
-                    // horizontally; the Y distance is not checked, so any click in that vertical
-                    // band closes it.
-                    if (Math.Abs(lastPoint.Value.X - startPoint.Value.X) < 5)
+                    // both horizontally and vertically.
+                    if (Math.Abs(lastPoint.Value.X - startPoint.Value.X) < 5 && Math.Abs(lastPoint.Value.Y - startPoint.Value.Y) < 5)
                     {
                         this.DrawingLastPoint = true;
                         this.drawPolyLine = false;
@@ -645,6 +653,7 @@ namespace SelviNia
                 // the table replaces it.
                 this._cmdStack.Undo();
                 DrawTable();
+                bgInk.ReleaseMouseCapture();
             }
             // After the closing click, one more undo runs on release to remove the extra change
             // enqueued by the ink gesture itself.
@@ -652,6 +661,7 @@ namespace SelviNia
             {
                 this.DrawingLastPoint = false;
                 this._cmdStack.Undo(); 
+                bgInk.ReleaseMouseCapture();
             }
             startMoving = false;
             this.isMouseDown = false;
@@ -710,13 +720,13 @@ namespace SelviNia
                     DrawShapes.DrawDotLine(this.bgInk, lastPoint.Value.X, lastPoint.Value.Y, currPoint.Value.X, currPoint.Value.Y, this._currShapeAttribute);
                     break;
                 case 21://双向空心箭头
-                    bgInk.Strokes.Add(DrawShapes.DrawArrows(lastPoint.Value.X, lastPoint.Value.Y, currPoint.Value.X, lastPoint.Value.Y, currPoint.Value.X, lastPoint.Value.Y - (currPoint.Value.Y - lastPoint.Value.Y) / 2, (currPoint.Value.X - lastPoint.Value.Y) / 7 + currPoint.Value.X, (currPoint.Value.Y - lastPoint.Value.Y) / 2 + lastPoint.Value.Y, currPoint.Value.X, currPoint.Value.Y + (currPoint.Value.Y - lastPoint.Value.Y) / 2, currPoint.Value.X, currPoint.Value.Y, lastPoint.Value.X, currPoint.Value.Y, this._currShapeAttribute));
+                    bgInk.Strokes.Add(DrawShapes.DrawArrows(lastPoint.Value.X, lastPoint.Value.Y, currPoint.Value.X, lastPoint.Value.Y, currPoint.Value.X, lastPoint.Value.Y - (currPoint.Value.Y - lastPoint.Value.Y) / 2, (currPoint.Value.X - lastPoint.Value.X) / 7 + currPoint.Value.X, (currPoint.Value.Y - lastPoint.Value.Y) / 2 + lastPoint.Value.Y, currPoint.Value.X, currPoint.Value.Y + (currPoint.Value.Y - lastPoint.Value.Y) / 2, currPoint.Value.X, currPoint.Value.Y, lastPoint.Value.X, currPoint.Value.Y, this._currShapeAttribute));
                     break;
                 case 24://向上空心箭头
                     bgInk.Strokes.Add(DrawShapes.DrawArrows(lastPoint.Value.X, lastPoint.Value.Y, lastPoint.Value.X, currPoint.Value.Y, lastPoint.Value.X - (currPoint.Value.X - lastPoint.Value.X) / 2, currPoint.Value.Y, lastPoint.Value.X + (currPoint.Value.X - lastPoint.Value.X) / 2, currPoint.Value.Y - (lastPoint.Value.Y - currPoint.Value.Y) / 7, currPoint.Value.X + (currPoint.Value.X - lastPoint.Value.X) / 2, currPoint.Value.Y, currPoint.Value.X, currPoint.Value.Y, currPoint.Value.X, lastPoint.Value.Y, this._currShapeAttribute));
                     break;
                 case 25://向下空心箭头
-                    bgInk.Strokes.Add(DrawShapes.DrawArrows(lastPoint.Value.X, lastPoint.Value.Y,currPoint.Value.X, lastPoint.Value.Y, currPoint.Value.X, lastPoint.Value.Y + (lastPoint.Value.Y - currPoint.Value.Y) / 2, currPoint.Value.X - (currPoint.Value.X - lastPoint.Value.Y) / 7,(lastPoint.Value.Y - currPoint.Value.Y) / 2 + currPoint.Value.Y, currPoint.Value.X, currPoint.Value.Y - (lastPoint.Value.Y - currPoint.Value.Y) / 2, currPoint.Value.X,currPoint.Value.Y, lastPoint.Value.X ,currPoint.Value.Y, this._currShapeAttribute));
+                    bgInk.Strokes.Add(DrawShapes.DrawArrows(lastPoint.Value.X, lastPoint.Value.Y,currPoint.Value.X, lastPoint.Value.Y, currPoint.Value.X, lastPoint.Value.Y + (lastPoint.Value.Y - currPoint.Value.Y) / 2, currPoint.Value.X - (lastPoint.Value.X - currPoint.Value.X) / 7,(lastPoint.Value.Y - currPoint.Value.Y) / 2 + currPoint.Value.Y, currPoint.Value.X, currPoint.Value.Y - (lastPoint.Value.Y - currPoint.Value.Y) / 2, currPoint.Value.X,currPoint.Value.Y, lastPoint.Value.X ,currPoint.Value.Y, this._currShapeAttribute));
                     break;
                 case 26://向下黑色箭头
                     bgInk.Strokes.Add(DrawShapes.DrawArrows(lastPoint.Value.X,lastPoint.Value.Y,lastPoint.Value.X,currPoint.Value.Y,lastPoint.Value.X - (currPoint.Value.X - lastPoint.Value.X) / 2,currPoint.Value.Y,lastPoint.Value.X + (currPoint.Value.X - lastPoint.Value.X) / 2,currPoint.Value.Y - (lastPoint.Value.Y - currPoint.Value.Y) / 7,currPoint.Value.X + (currPoint.Value.X - lastPoint.Value.X) / 2,currPoint.Value.Y,currPoint.Value.X, currPoint.Value.Y,currPoint.Value.X,lastPoint.Value.Y, this._currShapeAttribute));
@@ -743,15 +753,13 @@ namespace SelviNia
             py1 = this.startTablePoint.Value.Y;
             px2 = this.endTablePoint.Value.X;
             py2 = this.endTablePoint.Value.Y;
-            // Floating-point steps may miss the end edge: for a span of 300 and 3 rows the steps
-            // are 0, 100, 200, 300, but rounding can drop the last line. If the end point is above
-            // or left of the start the step is negative and the condition is false at once, so no
-            // lines are drawn.
-            for(double  i= py1;i<=py2;i+=RowHeight)
+            // The lines are counted, not compared with the end, so rounding cannot drop the end
+            // edge, and a drag up or left steps backwards from the start point.
+            for(double  i= py1, r = 0;r<=RowNumbers;i+=RowHeight, r++)
             {
                 bgInk.Strokes.Add(DrawShapes.DrawLine(px1, i, px2, i, this._currShapeAttribute));
             }
-            for(double  i = px1;i<=px2;i+=ColWidth)
+            for(double  i = px1, c = 0;c<=ColNumbers;i+=ColWidth, c++)
             {
                 bgInk.Strokes.Add(DrawShapes.DrawLine(i,py1,i,py2,this._currShapeAttribute));
             }

@@ -50,12 +50,13 @@ namespace SelviNia
                 c.BlackBoardBgColor = Color_Config.M2S(Color_Config.blackboardBgColor);
                 c.PenColor = Color_Config.M2S(Color_Config.penColor);
 
-                Stream st = new FileStream(AppDomain.CurrentDomain.BaseDirectory + "\\ColorConfig.dat", FileMode.OpenOrCreate, FileAccess.Write, FileShare.Write);
-                BinaryWriter bw = new BinaryWriter(st);
-                bw.Write(c.BlackBoardBgColor.ToArgb());
-                bw.Write(c.PenColor.ToArgb());
-                bw.Flush();
-                st.Close();
+                using (Stream st = new FileStream(AppDomain.CurrentDomain.BaseDirectory + "\\ColorConfig.dat", FileMode.OpenOrCreate, FileAccess.Write, FileShare.Write))
+                {
+                    BinaryWriter bw = new BinaryWriter(st);
+                    bw.Write(c.BlackBoardBgColor.ToArgb());
+                    bw.Write(c.PenColor.ToArgb());
+                    bw.Flush();
+                }
             }
             catch
             {
@@ -73,12 +74,13 @@ namespace SelviNia
             {
                 if (File.Exists(AppDomain.CurrentDomain.BaseDirectory + "\\ColorConfig.dat"))
                 {
-                    Stream st = File.OpenRead(AppDomain.CurrentDomain.BaseDirectory + "\\ColorConfig.dat");
-                    BinaryReader br = new BinaryReader(st);
                     _BlackBoardColor c = new _BlackBoardColor();
-                    c.BlackBoardBgColor = Color.FromArgb(br.ReadInt32());
-                    c.PenColor = Color.FromArgb(br.ReadInt32());
-                    st.Close();
+                    using (Stream st = File.OpenRead(AppDomain.CurrentDomain.BaseDirectory + "\\ColorConfig.dat"))
+                    {
+                        BinaryReader br = new BinaryReader(st);
+                        c.BlackBoardBgColor = Color.FromArgb(br.ReadInt32());
+                        c.PenColor = Color.FromArgb(br.ReadInt32());
+                    }
 
                     Color_Config.blackboardBgColor = Color_Config.S2M(c.BlackBoardBgColor);
                     Color_Config.penColor = Color_Config.S2M(c.PenColor);

@@ -498,12 +498,20 @@ namespace SelviNia
             }
 
             // Presentations.Open arguments: not read-only, opened as untitled, with a window. The
-            // show then starts at once.
-            oPPT = new Microsoft.Office.Interop.PowerPoint.ApplicationClass();
-            oPPT.Visible = MsoTriState.msoTrue;
-            objPresSet = oPPT.Presentations;
-            objPres = objPresSet.Open(dlg1, MsoTriState.msoFalse, MsoTriState.msoTrue, MsoTriState.msoTrue);
-            objPres.SlideShowSettings.Run();
+            // show then starts at once; a failure to start PowerPoint or open the file is shown
+            // as in openPPT.
+            try
+            {
+                oPPT = new Microsoft.Office.Interop.PowerPoint.ApplicationClass();
+                oPPT.Visible = MsoTriState.msoTrue;
+                objPresSet = oPPT.Presentations;
+                objPres = objPresSet.Open(dlg1, MsoTriState.msoFalse, MsoTriState.msoTrue, MsoTriState.msoTrue);
+                objPres.SlideShowSettings.Run();
+            }
+            catch (Exception er)
+            {
+                MessageBox.Show(er.ToString(), this.Title);
+            }
         }
 
         /// <summary>

@@ -19,14 +19,15 @@ namespace SelviNia
         {
             try
             {
-                Stream st = new FileStream(ConfigFile, FileMode.Create, FileAccess.Write, FileShare.Write);
-                BinaryWriter bw = new BinaryWriter(st);
-                bw.Write(publicPro.CurrentMaxNum);
-                bw.Write(publicPro.CurrentLingDaoMaxNum);
-                bw.Write(publicPro.WhiteBoardbg ?? string.Empty);
-                bw.Write(publicPro.LingDaoWhiteBoardbg ?? string.Empty);
-                bw.Flush();
-                st.Close();
+                using (Stream st = new FileStream(ConfigFile, FileMode.Create, FileAccess.Write, FileShare.Write))
+                {
+                    BinaryWriter bw = new BinaryWriter(st);
+                    bw.Write(publicPro.CurrentMaxNum);
+                    bw.Write(publicPro.CurrentLingDaoMaxNum);
+                    bw.Write(publicPro.WhiteBoardbg ?? string.Empty);
+                    bw.Write(publicPro.LingDaoWhiteBoardbg ?? string.Empty);
+                    bw.Flush();
+                }
             }
             catch
             {
@@ -43,13 +44,16 @@ namespace SelviNia
             {
                 if (File.Exists(ConfigFile))
                 {
-                    Stream st = File.OpenRead(ConfigFile);
-                    BinaryReader br = new BinaryReader(st);
-                    int maxNum = br.ReadInt32();
-                    int lingDaoMaxNum = br.ReadInt32();
-                    string bg = br.ReadString();
-                    string lingDaoBg = br.ReadString();
-                    st.Close();
+                    int maxNum, lingDaoMaxNum;
+                    string bg, lingDaoBg;
+                    using (Stream st = File.OpenRead(ConfigFile))
+                    {
+                        BinaryReader br = new BinaryReader(st);
+                        maxNum = br.ReadInt32();
+                        lingDaoMaxNum = br.ReadInt32();
+                        bg = br.ReadString();
+                        lingDaoBg = br.ReadString();
+                    }
 
                     publicPro.CurrentMaxNum = maxNum;
                     publicPro.CurrentLingDaoMaxNum = lingDaoMaxNum;
