@@ -44,21 +44,19 @@ namespace SelviNia
             {
                 if (File.Exists(ConfigFile))
                 {
-                    int maxNum, lingDaoMaxNum;
-                    string bg, lingDaoBg;
                     using (Stream st = File.OpenRead(ConfigFile))
                     {
                         BinaryReader br = new BinaryReader(st);
-                        maxNum = br.ReadInt32();
-                        lingDaoMaxNum = br.ReadInt32();
-                        bg = br.ReadString();
-                        lingDaoBg = br.ReadString();
-                    }
+                        int maxNum = br.ReadInt32();
+                        int lingDaoMaxNum = br.ReadInt32();
+                        string bg = br.ReadString();
+                        string lingDaoBg = br.ReadString();
 
-                    publicPro.CurrentMaxNum = maxNum;
-                    publicPro.CurrentLingDaoMaxNum = lingDaoMaxNum;
-                    publicPro.WhiteBoardbg = bg;
-                    publicPro.LingDaoWhiteBoardbg = lingDaoBg;
+                        publicPro.CurrentMaxNum = maxNum;
+                        publicPro.CurrentLingDaoMaxNum = lingDaoMaxNum;
+                        publicPro.WhiteBoardbg = bg;
+                        publicPro.LingDaoWhiteBoardbg = lingDaoBg;
+                    }
                 }
             }
             catch
