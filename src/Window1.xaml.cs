@@ -276,7 +276,7 @@ namespace SelviNia
         private static void RendImage() {
             //截取屏幕图片
 
-            Bitmap img = SelviNia.Action.CaptptureScreen.GetScreen();
+            Bitmap img = SelviNia.Action.CaptureScreen.GetScreen();
 
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
             img.Save(ms, ImageFormat.Png);

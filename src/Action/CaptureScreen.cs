@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 
 namespace SelviNia.Action
 {
-    public class CaptptureScreen
+    public class CaptureScreen
     {
         private const int SM_CXSCREEN = 0;
         private const int SM_CYSCREEN = 1;
