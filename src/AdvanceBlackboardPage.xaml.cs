@@ -206,12 +206,12 @@ namespace SelviNia
             this.bgInk.EditingMode = InkCanvasEditingMode.Ink;
             
             SelectZJ SZJ = new SelectZJ(SystemParameters.PrimaryScreenWidth - 600, SystemParameters.PrimaryScreenHeight - 600);
-            SZJ._setBruchSize += new SetBrushSize(szj__setBruchSize);
+            SZJ._setBrushSize += new SetBrushSize(szj__setBrushSize);
             SZJ.Topmost = true;
             SZJ.Show();
         }
 
-        private void szj__setBruchSize(int a)
+        private void szj__setBrushSize(int a)
         {
             // A size of zero is ignored and leaves the current width unchanged.
             if (a == 0)
@@ -558,7 +558,7 @@ namespace SelviNia
         private Point? startPoint = null;
         private Point? tempPoint = null;
         private bool drawPolyLine = false;
-        private bool NextPointIsStartPoin = false;
+        private bool NextPointIsStartPoint = false;
         private bool DrawingLastPoint = false;
          private bool startDrawTable = false;
          private bool endDrawTable = false;
@@ -639,9 +639,9 @@ namespace SelviNia
         {
             // After a click that marks the next point as the start, the released position becomes
             // the polyline's start point for the closing check.
-            if (this.NextPointIsStartPoin)
+            if (this.NextPointIsStartPoint)
             {
-                NextPointIsStartPoin = false;
+                NextPointIsStartPoint = false;
                 startPoint = lastPoint;
             }
             if (endDrawTable)
@@ -690,7 +690,7 @@ namespace SelviNia
                     bgInk.Strokes.Add(DrawShapes.DrawLine(lastPoint.Value.X, lastPoint.Value.Y, currPoint.Value.X, currPoint.Value.Y, this._currShapeAttribute));
                     break;
                 case 2://矩形
-                    bgInk.Strokes.Add(DrawShapes.DrawRetangle(lastPoint.Value.X, lastPoint.Value.Y, currPoint.Value.X, lastPoint.Value.Y, currPoint.Value.X, currPoint.Value.Y, lastPoint.Value.X, currPoint.Value.Y, this._currShapeAttribute));
+                    bgInk.Strokes.Add(DrawShapes.DrawRectangle(lastPoint.Value.X, lastPoint.Value.Y, currPoint.Value.X, lastPoint.Value.Y, currPoint.Value.X, currPoint.Value.Y, lastPoint.Value.X, currPoint.Value.Y, this._currShapeAttribute));
                     break;
                 case 3://等腰三角形
                     bgInk.Strokes.Add(DrawShapes.DrawTriangle(lastPoint.Value.X, lastPoint.Value.Y, currPoint.Value.X, currPoint.Value.Y, currPoint.Value.X - ((currPoint.Value.X - lastPoint.Value.X) * 2), currPoint.Value.Y, this._currShapeAttribute));

@@ -22,7 +22,7 @@ namespace SelviNia
             return PolyStroke(da, false, x1, y1, x2, y2);
         }
 
-        public static Stroke DrawRetangle(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, DrawingAttributes da)
+        public static Stroke DrawRectangle(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, DrawingAttributes da)
         {
             return PolyStroke(da, true, x1, y1, x2, y2, x3, y3, x4, y4);
         }

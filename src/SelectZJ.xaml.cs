@@ -6,11 +6,11 @@ namespace SelviNia
     public delegate void SetBrushSize(int size);
 
     /// <summary>
-    /// 选择笔粗：the chosen width is raised through _setBruchSize and the window closes.
+    /// 选择笔粗：the chosen width is raised through _setBrushSize and the window closes.
     /// </summary>
     public partial class SelectZJ : Window
     {
-        public event SetBrushSize _setBruchSize;
+        public event SetBrushSize _setBrushSize;
 
         public SelectZJ(double left, double top)
         {
@@ -21,9 +21,9 @@ namespace SelviNia
 
         private void Size_Click(object sender, RoutedEventArgs e)
         {
-            if (_setBruchSize != null)
+            if (_setBrushSize != null)
             {
-                _setBruchSize(int.Parse((string)((Button)sender).Content));
+                _setBrushSize(int.Parse((string)((Button)sender).Content));
             }
             this.Close();
         }

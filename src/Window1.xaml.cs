@@ -50,7 +50,7 @@ namespace SelviNia
         private static extern bool IsIconic(IntPtr hWnd);
 
         private static int iStatus = 0;
-        private bool AlreadyOpenWritting = false;
+        private bool AlreadyOpenWriting = false;
 
         private bool CanAcceptSensors = false;
 
@@ -226,7 +226,7 @@ namespace SelviNia
         private void openWritingBoard(object sender, RoutedEventArgs e)
         {
             publicPro.CurrentPaintStatus = 0;
-            StartWritting();
+            StartWriting();
             this.Opacity = 0;
         }
 
@@ -234,10 +234,10 @@ namespace SelviNia
         /// The flag lets only one writing board be open; pp_Closed clears it so the next call opens
         /// a fresh one.
         /// </summary>
-        private void StartWritting() {
-            if(AlreadyOpenWritting) return;
+        private void StartWriting() {
+            if(AlreadyOpenWriting) return;
             this.Opacity = 0;
-            AlreadyOpenWritting = true;
+            AlreadyOpenWriting = true;
             AdvanceBlackboardPage pp = new AdvanceBlackboardPage("");
             pp.wOP += new Window3Op(pp_wOP);
             pp.Closed += new EventHandler(pp_Closed);
@@ -247,7 +247,7 @@ namespace SelviNia
 
         void pp_Closed(object sender, EventArgs e)
         {
-            AlreadyOpenWritting = false;
+            AlreadyOpenWriting = false;
         }
 
         /// <summary>
@@ -367,7 +367,7 @@ namespace SelviNia
             {
                 iStatus = 0;
                 
-                StartWritting();
+                StartWriting();
                 Thread.Sleep(1000);
             }
         }
