@@ -325,7 +325,7 @@ namespace SelviNia
                 // bgInk.Strokes, which is the collection being changed.
                 foreach (Stroke stroke  in tStrokeCollection)
                 {
-                    this.bgInk.Strokes.Remove(stroke); ;
+                    this.bgInk.Strokes.Remove(stroke);
                 }
             }
         }
@@ -467,18 +467,17 @@ namespace SelviNia
                         // The toolbar is hidden before rendering so it is left out of the saved
                         // image; the catch shows it again if the save fails.
                         this.stackPanel1.Visibility = System.Windows.Visibility.Hidden;
-                        int tag_left = Int32.Parse(bgInk.Margin.Left.ToString());
                         // A DPI of 0 is passed, which WPF treats as 96, and the size is the
                         // primary screen in device-independent units.
-                        RenderTargetBitmap smallBitmapNoBground = new RenderTargetBitmap((int)SystemParameters.PrimaryScreenWidth, (int)SystemParameters.PrimaryScreenHeight,0.0,0.0,PixelFormats.Default);
+                        RenderTargetBitmap boardBitmap = new RenderTargetBitmap((int)SystemParameters.PrimaryScreenWidth, (int)SystemParameters.PrimaryScreenHeight,0.0,0.0,PixelFormats.Default);
                         // The whole window is rendered, including its background image or color,
                         // not just the ink.
-                        smallBitmapNoBground.Render(this);
+                        boardBitmap.Render(this);
 
                         // 通过BmpBitmapEncoder进行编码并保存到磁盘，生成一个bmp格式的位图图像文件
-                        BmpBitmapEncoder png = new BmpBitmapEncoder();
-                        png.Frames.Add(BitmapFrame.Create(smallBitmapNoBground));
-                            png.Save(_Stream);
+                        BmpBitmapEncoder encoder = new BmpBitmapEncoder();
+                        encoder.Frames.Add(BitmapFrame.Create(boardBitmap));
+                            encoder.Save(_Stream);
                         _Stream.Close();
                         this.stackPanel1.Visibility = System.Windows.Visibility.Visible;
                     }

@@ -467,7 +467,7 @@ namespace SelviNia
                 {
                     try
                     {
-                        using (FileStream MammothDocument = new FileStream(dlg.FileName, FileMode.Open, FileAccess.Read))
+                        using (FileStream pptStream = new FileStream(dlg.FileName, FileMode.Open, FileAccess.Read))
                         {
                             if (!dlg.FileName.ToLower().EndsWith(".ppt") && !dlg.FileName.ToLower().EndsWith(".pptx"))
                             {
