@@ -1,12 +1,4 @@
-using System.Windows.Automation;
-
 using System.IO;
-using System.Runtime.Serialization.Formatters.Binary;
-
-using System.Resources;
-
-using SelviNia.Action;
-using SelviNia;
 //给签名用
 
 namespace SelviNia
