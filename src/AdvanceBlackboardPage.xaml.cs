@@ -147,8 +147,8 @@ namespace SelviNia
         /// <summary>
         /// 获取笔颜色 
         /// </summary>
-        /// <param name="Clor"></param>
-        private void getBrushColor(int Clor)
+        /// <param name="color"></param>
+        private void getBrushColor(int color)
         {
 
             // Picks the marker or the highlighter by ifHighlight; in both cases a stored width of
@@ -794,13 +794,13 @@ namespace SelviNia
                     //非空
                     if (publicPro.WhiteBoardbg != "Trans")
                     {
-                        BitmapImage srcBmp2 = new BitmapImage(new Uri(publicPro.WhiteBoardbg, UriKind.Absolute));
+                        BitmapImage srcBmp = new BitmapImage(new Uri(publicPro.WhiteBoardbg, UriKind.Absolute));
 
-                        ImageBrush imgBg2 = new ImageBrush(srcBmp2);
+                        ImageBrush imgBg = new ImageBrush(srcBmp);
                         // The image is set on the window and the canvas background is cleared, so
                         // strokes draw over the window's image.
                         this.bgInk.Background = null;
-                        this.Background = imgBg2;
+                        this.Background = imgBg;
                     }
                     else
                     {
@@ -826,11 +826,11 @@ namespace SelviNia
                     //非空
                     if (publicPro.LingDaoWhiteBoardbg != "Trans")
                     {
-                        BitmapImage srcBmp2 = new BitmapImage(new Uri(publicPro.LingDaoWhiteBoardbg, UriKind.Absolute));
+                        BitmapImage srcBmp = new BitmapImage(new Uri(publicPro.LingDaoWhiteBoardbg, UriKind.Absolute));
 
-                        ImageBrush imgBg2 = new ImageBrush(srcBmp2);
+                        ImageBrush imgBg = new ImageBrush(srcBmp);
                         this.bgInk.Background = null;
-                        this.Background = imgBg2;
+                        this.Background = imgBg;
                     }
                     else
                     {

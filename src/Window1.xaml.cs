@@ -281,13 +281,13 @@ namespace SelviNia
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
             img.Save(ms, ImageFormat.Png);
 
-            BitmapImage bi3 = new BitmapImage();
+            BitmapImage slideImage = new BitmapImage();
 
-            bi3.BeginInit();
-            bi3.StreamSource = new MemoryStream(ms.ToArray());
-            bi3.EndInit();
+            slideImage.BeginInit();
+            slideImage.StreamSource = new MemoryStream(ms.ToArray());
+            slideImage.EndInit();
 
-            publicPro.pptImage = bi3;
+            publicPro.pptImage = slideImage;
             ms.Dispose();
 
 
@@ -487,11 +487,11 @@ namespace SelviNia
 
         private void OpenPPTfile(Microsoft.Win32.OpenFileDialog[] dlg)
         {
-            string dlg1 = string.Empty;
+            string fileName = string.Empty;
 
             if (dlg.Length > 0)
             {
-                dlg1 = dlg[0].FileName.Trim();
+                fileName = dlg[0].FileName.Trim();
             }
             else {
                 return;
@@ -505,7 +505,7 @@ namespace SelviNia
                 oPPT = new Microsoft.Office.Interop.PowerPoint.ApplicationClass();
                 oPPT.Visible = MsoTriState.msoTrue;
                 objPresSet = oPPT.Presentations;
-                objPres = objPresSet.Open(dlg1, MsoTriState.msoFalse, MsoTriState.msoTrue, MsoTriState.msoTrue);
+                objPres = objPresSet.Open(fileName, MsoTriState.msoFalse, MsoTriState.msoTrue, MsoTriState.msoTrue);
                 objPres.SlideShowSettings.Run();
             }
             catch (Exception er)
